@@ -28,7 +28,14 @@ class Program
                 // Arguments containing spaces are split differently in the relaunched copy.
                 startInfo.Arguments = String.Join(" ", args);
             }
-            Process.Start(startInfo);
+            try
+            {
+                Process.Start(startInfo);
+            }
+            // 1223 (ERROR_CANCELLED): the user declined the elevation prompt.
+            catch (System.ComponentModel.Win32Exception e) when (e.NativeErrorCode == 1223)
+            {
+            }
             return;
         }
         ProcessStartInfo start_cmd = new ProcessStartInfo();
